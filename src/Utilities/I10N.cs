@@ -196,8 +196,8 @@ namespace I10NLibrary.Utilities
                     }
                 }
 
-                // The last pair in the file is stored only if a blank line follows it; no save
-                // happens after the loop ends.
+                // Stores the last pair, which may have no blank line after it.
+                if (getValue) TrySaveKeyValue(key, value);
                 Debug.LogWarning(string.Format("[DEBUG] Read {0} strings.", TextTable.Count));
             }
 
