@@ -23,9 +23,12 @@ namespace I10NLibrary.Tests
             // The test's StreamingAssets folder plays the server.
             var game = Game.Local("fr", "msgid \"Hello\"\nmsgstr \"Bonjour\"\n");
             game.LoadType = LoadLanguageType.serverType;
-            game.Url = "file://" + Path.GetFullPath("StreamingAssets");
             game.Version = "1";
 
+            // A failed download is not cached: the next load with the same version downloads.
+            game.Url = "file://" + Path.GetFullPath("Missing");
+            game.Start();
+            game.Url = "file://" + Path.GetFullPath("StreamingAssets");
             game.Start();
             Assert.Equal("Bonjour", I10N.Instance.GetI10NString("Hello"));
             Assert.Equal("1", File.ReadAllText("PersistentData/zhVersion.txt"));
@@ -39,7 +42,7 @@ namespace I10NLibrary.Tests
             game.Start();
             Assert.Equal("Salut", I10N.Instance.GetI10NString("Hello"));
             Assert.Equal("2", File.ReadAllText("PersistentData/zhVersion.txt"));
-            Assert.Equal(3, game.Finished);
+            Assert.Equal(4, game.Finished);
         }
 
         [Fact]

@@ -97,8 +97,8 @@ namespace I10NLibrary.Utilities
                 Debug.Log(" ZH_CN没有更新 ");
             }
 
-            // Both paths end by reading the cached copy in persistentDataPath, so a failed
-            // download still leaves whatever bytes were written there.
+            // Both paths end by reading the cached copy in persistentDataPath; after a failed
+            // download there is none, so this load translates nothing and the next one downloads.
             WWW loader_www = new WWW(PlatformFunctions.GetZhUrlLocal() + Application.persistentDataPath + "/" + _currentLanguage + ".po");
             yield return loader_www;
             Debug.Log("翻译内容" + loader_www.text);
@@ -109,6 +109,8 @@ namespace I10NLibrary.Utilities
         {
             WWW loader_www = new WWW(path);
             yield return loader_www;
+            // A failed download writes neither file, so it is not taken for the cached copy.
+            if (!string.IsNullOrEmpty(loader_www.error)) yield break;
 
             // The version file is written only after the .po file, so a version marker on disk
             // implies the .po was written first.

@@ -129,7 +129,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Reads a url at once: file:// from disk, anything else over the network. A failed read
-    /// leaves empty bytes.
+    /// leaves empty bytes and its message in error.
     /// </summary>
     public class WWW
     {
@@ -142,13 +142,19 @@ namespace UnityEngine
                 var uri = new Uri(url);
                 bytes = uri.IsFile ? File.ReadAllBytes(uri.LocalPath) : Client.GetByteArrayAsync(uri).GetAwaiter().GetResult();
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 bytes = new byte[0];
+                error = e.Message;
             }
         }
 
         public byte[] bytes { get; private set; }
+
+        /// <summary>
+        /// Null when the read succeeded.
+        /// </summary>
+        public string error { get; private set; }
 
         /// <summary>
         /// The bytes read as UTF-8.
