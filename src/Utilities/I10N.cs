@@ -213,6 +213,7 @@ namespace I10NLibrary.Utilities
             if (string.IsNullOrEmpty(key) || value == null) return;
             // Turns the escaped \n into a real newline, so lookups must use the unescaped text.
             key = key.Replace("\\n", "\n");
+            key = key.Replace("\\\"", "\"");
             value = value.Replace("\\n", "\n");
             value = value.Replace("\\\"", "\"");
             // Assigning by index lets a duplicate msgid overwrite an earlier one instead of
