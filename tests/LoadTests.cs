@@ -55,13 +55,16 @@ namespace I10NLibrary.Tests
                 "msgid \"Line\\nbreak\"\nmsgstr \"Ligne\\n\\\"coupée\\\"\"\n\n" +
                 "msgid \"Empty\"\nmsgstr \"\"\n\n" +
                 "msgid \"Twice\"\nmsgstr \"first\"\n\n" +
-                "msgid \"Twice\"\nmsgstr \"second\"\n").Start();
+                "msgid \"Twice\"\nmsgstr \"second\"\n\n" +
+                "msgid \"apple\"\nmsgid_plural \"apples\"\nmsgstr[0] \"pomme\"\n\n" +
+                "msgid \"Last\"\nmsgstr \"Dernier\"\n").Start();
 
             Assert.Equal("", I10N.Instance.GetI10NString(""));
             Assert.Equal("Commencer la partie", I10N.Instance.GetI10NString("Start game"));
             Assert.Equal("Ligne\n\"coupée\"", I10N.Instance.GetI10NString("Line\nbreak"));
             Assert.Equal("Empty", I10N.Instance.GetI10NString("Empty"));
             Assert.Equal("second", I10N.Instance.GetI10NString("Twice"));
+            Assert.Equal("apple", I10N.Instance.GetI10NString("apple"));
 
             Game.Local("de", "msgid \"Hello\"\nmsgstr \"Hallo\"\n").Start();
             Assert.Equal("Hallo", I10N.Instance.GetI10NString("Hello"));

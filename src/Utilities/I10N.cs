@@ -171,6 +171,8 @@ namespace I10NLibrary.Utilities
 
                         getKey = true;
                         getValue = false;
+                        // The new entry has no msgstr until its own line is read.
+                        value = null;
                         // Strips the leading msgid plus opening quote (7 chars) and the closing
                         // quote: msgid "Hi" gives Hi. Assumes the line ends with a quote.
                         key = line.Substring(7, line.Length - 8);
