@@ -28,12 +28,12 @@ namespace I10NLibrary.Extensions
                 var type = typeof(T);
 
                 // Get constructor info for non-public constructor.
-                var ctorInfos = type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, Type.DefaultBinder, Type.EmptyTypes, null);
+                var ctorInfo = type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, Type.DefaultBinder, Type.EmptyTypes, null);
                 // Without a non-public parameterless constructor, the first access to Instance
                 // throws, wrapped in a TypeInitializationException.
-                if (ctorInfos != null)
+                if (ctorInfo != null)
                 {
-                    return ctorInfos.Invoke(null) as T;
+                    return ctorInfo.Invoke(null) as T;
                 }
                 else throw new InvalidOperationException("The generic type T must have a private parameterless constructor.");
             }
